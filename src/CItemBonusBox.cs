@@ -138,8 +138,10 @@ public class CItemBonusBox : MonoBehaviour, IItemBox
     public void CancelOpen()
     {
         _adAdapter.OnCompleteAd = null;
-        // Resets the hit flag so the box can be triggered again after a cancelled ad.
+        // Resets the hit flag and the collider so the box can be triggered again after a cancelled
+        // ad.
         hasHitCharacter = false;
+        myCollider.enabled = true;
     }
     
 }

@@ -34,7 +34,7 @@ public class CBagItemManager : MonoBehaviour
 
     protected Dictionary<string, CBagItem> _bagItemDic;
 
-    protected HashSet<string> _colledtedBagItems;
+    protected HashSet<string> _collectedBagItems;
     protected HashSet<string> _collectedSkillItems;
     protected HashSet<string> _collectedHpUps;
     protected HashSet<string> _collectedSpUps;
@@ -57,7 +57,7 @@ public class CBagItemManager : MonoBehaviour
             // Sized for BagItems; the tutorial list holds 42 ids, the same count as BagItems, so
             // the capacity fits either list.
             _bagItemDic = new Dictionary<string, CBagItem>(CItemType.BagItems.Length);
-            _colledtedBagItems  = new HashSet<string>();
+            _collectedBagItems  = new HashSet<string>();
             _collectedSkillItems = new HashSet<string>();
             _collectedHpUps     = new HashSet<string>();
             _collectedSpUps     = new HashSet<string>();
@@ -142,7 +142,7 @@ public class CBagItemManager : MonoBehaviour
             _bagItemDic.Add(itemId, bagItem);
 
             if (collected) {
-                _colledtedBagItems.Add(itemId);
+                _collectedBagItems.Add(itemId);
                 if (CItemType.SkillItems.Contains(itemId)) {
                     _collectedSkillItems.Add(itemId);
                 }
@@ -172,7 +172,7 @@ public class CBagItemManager : MonoBehaviour
     void MakeSelectableWay(string[] items)
     {
         for (var i = 0; i < items.Length; i++) {
-            var l = i / MAX_COL;
+            var row = i / MAX_COL;
             var curItem = _bagItemDic[items[i]];
 
             _selectables[i] = curItem._selectable;
@@ -193,7 +193,7 @@ public class CBagItemManager : MonoBehaviour
             }
 
             // NOTE: 上限に達してない場合上下で遷移
-            if (l > 0) {
+            if (row > 0) {
                 var upItem = _bagItemDic[items[i - MAX_COL]];
                 
                 var upNav = upItem._selectable.navigation;
@@ -262,10 +262,10 @@ public class CBagItemManager : MonoBehaviour
             if (CAchievementManager.instance) {
                 // Bag and skill ids are recorded only while an achievement manager exists, yet the
                 // HP and SP sets are filled either way.
-                _colledtedBagItems.Add(itemId);
+                _collectedBagItems.Add(itemId);
                 // The achievement receives the number of distinct items held, because HashSet
                 // ignores a repeated id.
-                CAchievementManager.instance.UnlockAchievement("Treasure Hunter", _colledtedBagItems.Count);
+                CAchievementManager.instance.UnlockAchievement("Treasure Hunter", _collectedBagItems.Count);
                 if (CItemType.SkillItems.Contains(itemId)) {
                     _collectedSkillItems.Add(itemId);
                     CAchievementManager.instance.UnlockAchievement("Skill Master", _collectedSkillItems.Count);    

@@ -88,7 +88,7 @@ public class CItemBonusBox : MonoBehaviour, IItemBox
     void OnTriggerEnter2D(Collider2D other)
     {
         // Only colliders carrying an ICharacterReference can open the box, and only once.
-        if (((ICharacterReference)other.gameObject.GetComponent(typeof(ICharacterReference))) != null) {
+        if (other.gameObject.GetComponent<ICharacterReference>() != null) {
             if (!hasHitCharacter) {
                 TryOpenBox();
             }

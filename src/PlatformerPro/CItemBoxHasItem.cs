@@ -15,8 +15,7 @@ namespace PlatformerPro
         public string ItemId
         {
             get {
-                // The Item type is read as a string, so it is null if that type is not a string.
-                return _item.type as string;
+                return _item.type;
             }
         }
 

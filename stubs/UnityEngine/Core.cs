@@ -121,11 +121,6 @@ namespace UnityEngine
             return found;
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _components.Find(type.IsInstanceOfType);
-        }
-
         /// <summary>Calls the method on every component, private and inherited ones included.</summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {

@@ -10,9 +10,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of the scripts, driven through the example's scene as the example drives it.
+/// What each script does, driven through the example's scene as the example drives it.
 /// </summary>
-public class JobTests
+public class ItemScriptTests
 {
     readonly StringWriter _log = new StringWriter();
 
